@@ -32,11 +32,11 @@ public static class Level
         while ((line = Console.ReadLine()) != null)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            string unknown = words.SkipLast(1).FirstOrDefault(w => !Keys.ContainsKey(w));
             if (words.Length == 0)
             {
                 continue;
             }
+            string unknown = words.SkipLast(1).FirstOrDefault(w => !Keys.ContainsKey(w));
             if (unknown != null)
             {
                 Console.WriteLine($"unknown key '{unknown}'");

@@ -159,7 +159,7 @@ namespace UnityEngine
         {
             Input.Hold(keys);
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour behaviour in GameObject.scene.Where(g => g.live).ToList()
+            foreach (MonoBehaviour behaviour in GameObject.scene.Where(g => g.live)
                 .SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => !b.started).ToList())
             {
                 behaviour.started = true;
