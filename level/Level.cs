@@ -104,8 +104,8 @@ public static class Level
         walker.AddComponent<Rigidbody2D>();
         enemy = walker.AddComponent<GroundEnemie>();
         enemy.deadType = 0;
-        enemy.normalSpeed = 100;
-        enemy.chasingSpeed = 200;
+        enemy.normalSpeed = 2;
+        enemy.chasingSpeed = 4;
         ground.enemies = new List<GroundEnemie> { enemy };
         Thing(8, 1, 0.5f, 2, true).AddComponent<TurningPoint>();
         Thing(16, 1, 0.5f, 2, true).AddComponent<TurningPoint>();

@@ -22,7 +22,7 @@ public class GroundEnemie : Obstacle
     void Update()
     {
         // Only horizontal velocity is set, so vertical velocity is forced to zero every frame.
-        rb.velocity = (movSpeed * direction) * Vector2.right * Time.deltaTime;
+        rb.velocity = (movSpeed * direction) * Vector2.right;
     }
 
 }

@@ -66,7 +66,7 @@ public class Player : MonoBehaviour
                 {
                     anim.Play("birdFly");
                     anim.SetInteger("state", 1);
-                    state = State.WALKING;
+                    state = State.FLIYING;
                 }
             }
             else
@@ -99,12 +99,11 @@ public class Player : MonoBehaviour
                 transform.localScale = new Vector3(-1, 1, 1);
             }
 
+        }
 
-            if (rb.velocity.y == 0 && state == State.DEAD)
-            {
-                anim.Play("Dead");
-            }
-
+        if (rb.velocity.y == 0 && state == State.DEAD)
+        {
+            anim.Play("Dead");
         }
     }
     /// <summary>

@@ -88,7 +88,7 @@ public class EnemyTests : LevelTest
         Assert.Equal(1, batState);
         Assert.True(bat.transform.position.y < 5);
         Play(100);
-        Assert.Equal("birdDie2", birdAnimator.playing);
+        Assert.Equal(3, birdAnimator.GetInteger("state"));
     }
 
     [Fact]
@@ -109,7 +109,7 @@ public class EnemyTests : LevelTest
     {
         Place(player, 32, 0.5f);
         Play(1);
-        Assert.Equal("birdDie2", birdAnimator.playing);
+        Assert.Equal(3, birdAnimator.GetInteger("state"));
     }
 
     [Fact]
@@ -126,7 +126,7 @@ public class EnemyTests : LevelTest
         float start = enemy.transform.position.x;
         Play(5);
         Assert.True(enemy.transform.position.x > start);
-        Assert.Equal(enemy.movSpeed * Time.deltaTime, enemy.GetComponent<Rigidbody2D>().velocity.x);
+        Assert.Equal(enemy.movSpeed, enemy.GetComponent<Rigidbody2D>().velocity.x);
         Play(60);
         Assert.Equal(-1, enemy.direction);
     }
