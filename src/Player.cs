@@ -107,13 +107,13 @@ public class Player : MonoBehaviour
         }
     }
     /// <summary>
-    /// Index 0 hides the sprite, and any other index plays the second death animation. Once the
+    /// deadType 0 hides the sprite, and any other value plays the second death animation. Once the
     /// state is DEAD, Update ignores all input.
     /// </summary>
-    public void Die(int index)
+    public void Die(int deadType)
     {
         state = State.DEAD;
-        if (index == 0)
+        if (deadType == 0)
         {
             print("dead0");
             GetComponent<SpriteRenderer>().enabled = false;
